@@ -31,7 +31,7 @@ namespace easyMAP
             InitializeComponent();
             viewModeArray = tableMode;
             ResourceManager.SetLanguageDictionary(this);
-            MyColors.SetColors(ColorMode.Default);
+            MyColors.SetColors(ColorMode.RedGreen);
             ResultsGenerate();
         }
 
@@ -73,9 +73,9 @@ namespace easyMAP
                             try
                             {
                                 string correctionCellValue = ResultsGenerator.GetCorrectionCellValue(
-                                    converter: CurrentCultureDecimal.StrToCurrCultDec(resultCellValue),
-                                    tableType: Convert.ToInt32(column.ColumnName.Replace("T", "").Replace("P", "").Replace("S", "")),
-                                    rpm: Convert.ToInt32(rpm));
+                                    resultCellValue: CurrentCultureDecimal.StrToCurrCultDec(resultCellValue),
+                                    currentTPS: Convert.ToInt32(column.ColumnName.Replace("T", "").Replace("P", "").Replace("S", "")),
+                                    currentRPM: Convert.ToInt32(rpm));
                                 correctionRow[column.Ordinal] = correctionCellValue;
                             }
                             catch (FormatException ex)
@@ -128,22 +128,22 @@ namespace easyMAP
             switch (((RadioButton)sender).Name)
             {
                 case "RedGreen":
-                    MyColors.SetColors(ColorMode.Default);
-                    break;
-                case "GreenRed":
                     MyColors.SetColors(ColorMode.RedGreen);
                     break;
+                case "GreenRed":
+                    MyColors.SetColors(ColorMode.GreenRed);
+                    break;
                 case "RedWhiteGreen":
-                    MyColors.SetColors(ColorMode.WhiteGreen);
+                    MyColors.SetColors(ColorMode.RedWhiteGreen);
                     break;
                 case "GreenWhiteRed":
-                    MyColors.SetColors(ColorMode.WhiteRed);
+                    MyColors.SetColors(ColorMode.GreenWhiteRed);
                     break;
                 case "RedWhiteBlue":
-                    MyColors.SetColors(ColorMode.WhiteBlue);
+                    MyColors.SetColors(ColorMode.RedWhiteBlue);
                     break;
                 case "BlueWhiteRed":
-                    MyColors.SetColors(ColorMode.BlueWhite);
+                    MyColors.SetColors(ColorMode.BlueWhiteRed);
                     break;
                 case "BlackWhite":
                     MyColors.SetColors(ColorMode.BlackWhite);
@@ -292,9 +292,9 @@ namespace easyMAP
                     
                     string fuelCorrectionValue = ResultsGenerator
                         .GetCorrectionCellValue(
-                            converter: CurrentCultureDecimal.StrToCurrCultDec(newValue),
-                            tableType: Convert.ToInt32(resultDataGrid.SelectedCells[0].Column.Header.ToString().Replace("T", "").Replace("P", "").Replace("S", "")),
-                            rpm: Convert.ToInt32(rpmStr));
+                            resultCellValue: CurrentCultureDecimal.StrToCurrCultDec(newValue),
+                            currentTPS: Convert.ToInt32(resultDataGrid.SelectedCells[0].Column.Header.ToString().Replace("T", "").Replace("P", "").Replace("S", "")),
+                            currentRPM: Convert.ToInt32(rpmStr));
                     // The row index comes from the grid, and the column index is a display index.
                     // Both are used directly on the underlying tables, so the grid's row and
                     // column order must match the tables.
