@@ -454,8 +454,8 @@ namespace easyMAP
 
         private void MetroWindow_Closing(object sender, CancelEventArgs e)
         {
-            // The tables are released and the shared target data is cleared, so the next window
-            // builds its results from scratch.
+            // The tables are released and the shared target data and colour range are cleared, so
+            // the next window builds its results from scratch.
             correctedMapDT = null;
             correctionDT = null;
             originalMapDT = null;

@@ -17,6 +17,7 @@ namespace easyMAP
         public static void ClearTargetDataTable()
         {
             TargetDataTable = new DataTable();
+            ClearMaxMinValues();
         }
 
         /// <summary>
