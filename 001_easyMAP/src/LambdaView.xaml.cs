@@ -316,13 +316,7 @@ namespace easyMAP
                     // unchanged.
                     if (CurrentCultureDecimal.TryStrToCurrCultDec(originalValueStr) && (CurrentCultureDecimal.TryStrToCurrCultDec(fuelCorrectionValue)))
                     {
-                        var resultDecimal = CurrentCultureDecimal.StrToCurrCultDec(newValue);
-                        var prg = CurrentCultureDecimal.StrToCurrCultDec(originalValueStr);
-                        // On an edit, the entered result is scaled by the original-map value taken
-                        // as a percentage. This is the reverse of the paste path, which scales the
-                        // original value by the correction.
-                        var corectedFuel = resultDecimal * ((prg + 100) / 100);
-                        correctedMapDT.Rows[i][j] = corectedFuel.ToString();
+                        correctedMapDT.Rows[i][j] = ResultsGenerator.FillCorrectedMapCell(fuelCorrectionValue, originalValueStr);
                     }
 
                     SetBindings();
@@ -337,7 +331,7 @@ namespace easyMAP
 
         private void MenuItem_Click(object sender, RoutedEventArgs e)
         {
-            RunPasteWizard();
+            RunPasteWizard(originalMapDataGrid.SelectedCells.FirstOrDefault().Column?.DisplayIndex);
         }
 
         private void RunPasteWizard(int? selectedColIndex = null)
@@ -383,7 +377,7 @@ namespace easyMAP
                             originalValueString = "";
                         }
                         // This branch reads selectedColIndex.Value, so a single-column paste must
-                        // arrive with a selected column index; the context menu path passes none.
+                        // arrive with a selected column index; both paste paths pass the selected cell's.
                         if (CurrentCultureDecimal.TryStrToCurrCultDec(originalValueString) && (CurrentCultureDecimal.TryStrToCurrCultDec(correctionDataTable.Rows[i].ItemArray[selectedColIndex.Value].ToString())))
                         {
                             var prg = CurrentCultureDecimal.StrToCurrCultDec(originalValueString);

@@ -25,7 +25,7 @@ namespace easyMAP
     public partial class MainWindow : MetroWindow
     {
        
-        readonly MacManager _macManager = new MacManager();
+        readonly MacManager _macManager;
 
         public MainWindow()
         {
@@ -35,6 +35,7 @@ namespace easyMAP
 
             try
             {
+                _macManager = new MacManager();
                 // Only a result of None stops startup here; an expired trial is handled and closed
                 // inside Authorization, so execution continues past this check.
                 if (Authorization() == License.None)
