@@ -67,6 +67,12 @@ namespace easyMAP.Tests
             Assert.Equal(new[] { 255, 0, 0 }, ColorManager.ResultCellBgColor(-1, 100, 0));
             Assert.Equal(new[] { 128, 255, 128 }, ColorManager.ResultCellBgColor(75, 100, 0));
             Assert.Equal(new[] { 255, 128, 128 }, ColorManager.ResultCellBgColor(25, 100, 0));
+
+            // The three-colour modes run from the first colour of their name at the minimum.
+            MyColors.SetColors(ColorMode.BlueWhiteRed);
+            Assert.Equal(new[] { 0, 0, 255 }, ColorManager.ResultCellBgColor(-1, 100, 0));
+            MyColors.SetColors(ColorMode.RedWhiteBlue);
+            Assert.Equal(new[] { 0, 0, 255 }, ColorManager.ResultCellBgColor(101, 100, 0));
         }
     }
 }

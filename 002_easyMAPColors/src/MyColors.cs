@@ -57,15 +57,15 @@ namespace easyMAP.Colors
                     break;
                 case ColorMode.BlueWhiteRed:
                     ThreeColors = true;
-                    // Low becomes red (255,0,0) and high becomes blue (0,0,255), with a white
+                    // Low becomes blue (0,0,255) and high becomes red (255,0,0), with a white
                     // middle.
-                    LowRGB[0] = HighRGB[2] = MiddleRGB[0] = MiddleRGB[1] = MiddleRGB[2] = 255;
-                    LowRGB[1] = LowRGB[2] = HighRGB[0] = HighRGB[1] = 0;
+                    LowRGB[2] = HighRGB[0] = MiddleRGB[0] = MiddleRGB[1] = MiddleRGB[2] = 255;
+                    LowRGB[0] = LowRGB[1] = HighRGB[1] = HighRGB[2] = 0;
                     break;
                 case ColorMode.RedWhiteBlue:
                     ThreeColors = true;
-                    HighRGB[0] = LowRGB[2] = MiddleRGB[0] = MiddleRGB[1] = MiddleRGB[2] = 255;
-                    LowRGB[0] = LowRGB[1] = HighRGB[1] = HighRGB[2] = 0;
+                    HighRGB[2] = LowRGB[0] = MiddleRGB[0] = MiddleRGB[1] = MiddleRGB[2] = 255;
+                    HighRGB[0] = HighRGB[1] = LowRGB[1] = LowRGB[2] = 0;
                     break;
                 case ColorMode.BlackWhite:
                     ThreeColors = false;
