@@ -54,6 +54,25 @@ namespace easyMAP.Tests
             Directory.Delete(folder, true);
         }
 
+        // A blank line or a metadata value holding a colon is no data row; a single TPS column is
+        // the target for every TPS.
+        [Fact]
+        public void FillTargetDataTable_SkipsBlankAndColonLinesAndUsesTheOnlyTpsColumn()
+        {
+            string target = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+            File.WriteAllText(target, "Type: Street\nCustomer: Fabrikam: Lab 2\n\n\t0%\n1000\t1.00\n2000\t0.95\n\n");
+            StaticSettingsModel.Target = new TargetModel(new Dictionary<string, string> { { "Full Name", target } });
+            StaticSettingsModel.CorrectedMapPrecision = 3;
+            ResultsGenerator.ClearTargetDataTable();
+
+            ResultsGenerator.FillTargetDataTable();
+
+            Assert.Equal(new[] { "1000", "2000" }, ResultsGenerator.GetRpmFromTarget());
+            Assert.Equal(9.091m, ResultsGenerator.GetCorrectionCellValue(1.10m, 50, 1000).StrToCurrCultDec());
+            Assert.Equal("", ResultsGenerator.GetCorrectionCellValue(1.10m, 50, 2000));
+            File.Delete(target);
+        }
+
         [Fact]
         public void ResultCellBgColor_GivesEndColoursOutsideTheRangeAndBlendsInside()
         {

@@ -54,10 +54,9 @@ namespace easyMAP
             }
             foreach (string rpm in ResultsGenerator.GetRpmFromTarget())
             {
-                // Convert.ToInt32 runs before the empty check, so a value that is not numeric
-                // throws here instead of being skipped. A null value converts to 0 and then passes
-                // the second test.
-                if (Convert.ToInt32(rpm) != 0 || !string.IsNullOrEmpty(rpm))
+                // Empty and zero RPM entries are skipped; the empty check runs first so Convert
+                // never sees an empty value.
+                if (!string.IsNullOrEmpty(rpm) && Convert.ToInt32(rpm) != 0)
                 {
                     string[] resultRow = new string[resultDT.Columns.Count];
                     string[] correctionRow = new string[resultDT.Columns.Count];
@@ -78,7 +77,7 @@ namespace easyMAP
                                     currentRPM: Convert.ToInt32(rpm));
                                 correctionRow[column.Ordinal] = correctionCellValue;
                             }
-                            catch (FormatException ex)
+                            catch (Exception ex) when (ex is FormatException || ex is DivideByZeroException)
                             {
                                 NLogMessages.Warning($"Col{{{column.Ordinal}}}, Row:{{{correctionDT.Rows.Count}}}, Val:{{{resultCellValue}}}, Correction map generating error:{{{ex.Message}}}");
                             }
@@ -159,12 +158,11 @@ namespace easyMAP
         // Enable header to clipboard
         private void CheckBox_Click(object sender, RoutedEventArgs e)
         {
-            // This handler only ever turns headers on; unchecking the box never switches back to
-            // excluding them.
-            resultDataGrid.ClipboardCopyMode = DataGridClipboardCopyMode.IncludeHeader;
-            fuelingCorrectionDataGrid.ClipboardCopyMode = DataGridClipboardCopyMode.IncludeHeader;
-            originalMapDataGrid.ClipboardCopyMode = DataGridClipboardCopyMode.IncludeHeader;
-            correctedMapDataGrid.ClipboardCopyMode = DataGridClipboardCopyMode.IncludeHeader;
+            var copyMode = ((CheckBox)sender).IsChecked == true ? DataGridClipboardCopyMode.IncludeHeader : DataGridClipboardCopyMode.ExcludeHeader;
+            resultDataGrid.ClipboardCopyMode = copyMode;
+            fuelingCorrectionDataGrid.ClipboardCopyMode = copyMode;
+            originalMapDataGrid.ClipboardCopyMode = copyMode;
+            correctedMapDataGrid.ClipboardCopyMode = copyMode;
         }
         private void saveAsBtn_Click(object sender, RoutedEventArgs e)
         {
@@ -287,13 +285,13 @@ namespace easyMAP
                         (byte)colors[2]));
 
                     int i = resultDataGrid.Items.IndexOf(resultDataGrid.CurrentItem);
-                    int j = resultDataGrid.SelectedCells[0].Column.DisplayIndex;
+                    int j = e.Column.DisplayIndex;
                     string rpmStr = dataRowView.Row.ItemArray[0].ToString();
                     
                     string fuelCorrectionValue = ResultsGenerator
                         .GetCorrectionCellValue(
                             resultCellValue: CurrentCultureDecimal.StrToCurrCultDec(newValue),
-                            currentTPS: Convert.ToInt32(resultDataGrid.SelectedCells[0].Column.Header.ToString().Replace("T", "").Replace("P", "").Replace("S", "")),
+                            currentTPS: Convert.ToInt32(e.Column.Header.ToString().Replace("T", "").Replace("P", "").Replace("S", "")),
                             currentRPM: Convert.ToInt32(rpmStr));
                     // The row index comes from the grid, and the column index is a display index.
                     // Both are used directly on the underlying tables, so the grid's row and
@@ -305,7 +303,7 @@ namespace easyMAP
                     string originalValueStr = string.Empty;
                     try
                     {
-                        originalValueStr = (string)originalMapDT.Rows[i][j];
+                        originalValueStr = originalMapDT.Rows[i][j].ToString();
                     }
                     catch (IndexOutOfRangeException)
                     {
@@ -353,6 +351,8 @@ namespace easyMAP
                 DataTable previewDataTable = ((DataView)previewWindow.previewDataGrid.ItemsSource).ToTable();
                 DataTable correctionDataTable = ((DataView)fuelingCorrectionDataGrid.ItemsSource).ToTable();
                 DataRow previewRow = previewDataTable.Rows[0];
+                // With no cell selected, a single pasted column goes to the first map column.
+                selectedColIndex = selectedColIndex ?? 1;
                 // Each pasted value is paired with the correction cell at the same row index, so
                 // row 0 of the paste lines up with the first RPM row of the correction table.
                 for (int i = 0; i < correctionDataTable.Rows.Count; i++)
@@ -376,8 +376,8 @@ namespace easyMAP
                         {
                             originalValueString = "";
                         }
-                        // This branch reads selectedColIndex.Value, so a single-column paste must
-                        // arrive with a selected column index; both paste paths pass the selected cell's.
+                        // This branch reads selectedColIndex.Value: the selected cell's column, or
+                        // the first map column when no cell is selected.
                         if (CurrentCultureDecimal.TryStrToCurrCultDec(originalValueString) && (CurrentCultureDecimal.TryStrToCurrCultDec(correctionDataTable.Rows[i].ItemArray[selectedColIndex.Value].ToString())))
                         {
                             var prg = CurrentCultureDecimal.StrToCurrCultDec(originalValueString);

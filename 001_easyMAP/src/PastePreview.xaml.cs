@@ -44,10 +44,12 @@ namespace easyMAP
                 previewDT.Rows.Clear();
             }
             // Lines are cut at "\r" after "\n" is removed, so "\r\n" and "\r" endings work but
-            // text with only "\n" stays one line.
-            string[] copiedArray = copiedText.Replace("\n", "").Split(new char[] { '\r' }).ToArray();
+            // text with only "\n" stays one line. A trailing line break gives no empty last line.
+            string[] copiedArray = copiedText.Replace("\n", "").TrimEnd('\r').Split(new char[] { '\r' }).ToArray();
+            int lineIndex = -1;
             foreach (var line in copiedArray)
             {
+                lineIndex++;
                 string[] resultLine;
                 if (returnSelected)
                 {
@@ -78,9 +80,8 @@ namespace easyMAP
                 {
                     for (int i = previewDT.Columns.Count; i < resultLine.Count(); i++)
                     {
-                        // IndexOf finds the first equal line, so a later line identical to the
-                        // header is also used as headers and skipped.
-                        if (XAxisHeaders && copiedArray.Count() > 1 && Array.IndexOf(copiedArray, line) == 0)
+                        // Only the first line is used as headers and skipped.
+                        if (XAxisHeaders && copiedArray.Count() > 1 && lineIndex == 0)
                         {
                             // Duplicate header text makes Columns.Add throw
                             // DuplicateNameException.
@@ -91,7 +92,7 @@ namespace easyMAP
                             previewDT.Columns.Add(i.ToString());
                     }
                 }
-                if (XAxisHeaders && copiedArray.Count() > 1 && Array.IndexOf(copiedArray, line) == 0)
+                if (XAxisHeaders && copiedArray.Count() > 1 && lineIndex == 0)
                 {
                     continue;
                 }

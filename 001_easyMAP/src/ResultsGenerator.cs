@@ -21,7 +21,7 @@ namespace easyMAP
         }
 
         /// <summary>
-        /// Lines that split into exactly two parts on ':' are skipped as metadata; a tab-separated
+        /// Lines holding ':' are skipped as metadata and blank lines are skipped; a tab-separated
         /// line with '%' supplies column names, every other line becomes a data row.
         /// </summary>
         public static void FillTargetDataTable()
@@ -32,7 +32,7 @@ namespace easyMAP
                 while ((line = sr.ReadLine()) != null)
                 {
                     string[] lineColumns = line.Split(new char[] { ':' });
-                    if (lineColumns.Length != 2)
+                    if (lineColumns.Length == 1 && line.Trim() != "")
                     {
                         //if column headers exist
                         if (line.Contains('%'))
@@ -213,11 +213,11 @@ namespace easyMAP
 		/// <returns>Fueling Correction for current cell calculated from equation</returns>
 		public static string GetCorrectionCellValue(decimal resultCellValue, int currentTPS, int currentRPM)
         {
-            decimal? leftTPS = null; decimal? rightTPS = null; int insertColumn = 0; int prevRPM; int currRPM;
+            decimal? leftTPS = null; decimal? rightTPS = null; int insertColumn = TargetDataTable.Columns.Count - 1; int prevRPM; int currRPM;
             // The first data row seeds previousRow, so an empty table throws here.
             DataRow previousRow = TargetDataTable.Rows[0];
-            // Column 0 is the RPM axis and is skipped; the first TPS column only sets rightTPS and
-            // is never the column picked.
+            // Column 0 is the RPM axis and is skipped; the first TPS column only sets rightTPS. A
+            // TPS above every column, or a single TPS column, keeps the last column.
             foreach (DataColumn column in TargetDataTable.Columns.Cast<DataColumn>().Skip(1))
             {
                 if (!rightTPS.HasValue)

@@ -190,15 +190,14 @@ namespace easyMAP
                 openFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             }
 
-            // The list is cleared before the dialog opens, so cancelling leaves it empty while
-            // StaticSettingsModel.Files keeps its previous entries.
-            filesListBox.Items.Clear();
+            // The list is cleared only when files are chosen, so cancelling keeps the loaded files.
             if (openFileDialog.ShowDialog() == true)
             {
                 // The folder of the first selected file is remembered as the starting folder for
                 // the next load.
                 StaticSettingsModel.TpsFilesPath = System.IO.Path.GetDirectoryName(openFileDialog.FileNames[0]);
                 StaticSettingsModel.Files.Clear();
+                filesListBox.Items.Clear();
                 // SafeFileNames holds names without folders, so every file is expected to come
                 // from the remembered folder.
                 var scannedFilesArray = openFileDialog.SafeFileNames;

@@ -175,10 +175,10 @@ namespace easyMAP.View
                 rawDT = new System.Data.DataTable();
                 using (StreamReader sr = new StreamReader(target.FullName))
                 {
-                    // Header lines of the form "key: value" come before the table; the first line
-                    // without a colon holds the tab-separated column names.
+                    // Header lines of the form "key: value" come before the table; the first
+                    // non-blank line without a colon holds the tab-separated column names.
                     string line = sr.ReadLine();
-                    while (line.Contains(":"))
+                    while (line.Contains(":") || line.Trim() == "")
                     {
                         line = sr.ReadLine();
                     }
@@ -199,7 +199,7 @@ namespace easyMAP.View
                     while ((line = sr.ReadLine()) != null)
                     {
                         // Quotes are stripped and cells split on tabs; a row with more cells than
-                        // columns makes Rows.Add throw.
+                        // columns makes Rows.Add throw, shown below and the target left unselected.
                         rawDT.Rows.Add(line.Replace("\"", "").Split('\t'));
                     }
                 }
@@ -208,6 +208,11 @@ namespace easyMAP.View
             catch (NullReferenceException)
             {
                 MessageBox.Show(this.Resources["SelectTarget"].ToString());
+            }
+            catch (Exception e)
+            {
+                Model.StaticSettingsModel.Target = null;
+                MessageBox.Show(e.Message);
             }
             finally
             {
@@ -229,7 +234,7 @@ namespace easyMAP.View
         {
             // Clears any earlier choice so Next refuses until a target is picked in this window.
             Model.StaticSettingsModel.Target = null;
-            Model.StaticSettingsModel.Language = "eng";
+            Model.StaticSettingsModel.Language = Model.StaticSettingsModel.Language ?? "eng";
             ResourceManager.SetLanguageDictionary(this);
             this.DataContext = TargetDialogVM;
             targetLB.ItemsSource = TargetDialogVM.Targets;
@@ -306,21 +311,22 @@ namespace easyMAP.View
                     viewModeArray[0] = 1;                    
                     break;
                 case "tpsInvertChkBox":
-                    viewModeArray[1] = 1;                   
+                    viewModeArray[viewModeArray[0] == 1 ? 2 : 1] = 1;                   
                     break;
                 case "rpmInvertChkBox":
-                    viewModeArray[2] = 1;                   
+                    viewModeArray[viewModeArray[0] == 1 ? 1 : 2] = 1;                   
                     break;
 
             }
             // With swap on, the two invert flags trade places so each checkbox keeps its axis
             // after the swap. Example: swap and TPS invert give {1,1,0}, stored as {1,0,1}.
-            if(viewModeArray[0] == 1 && viewModeArray[1] == 1 && viewModeArray[2] == 0)
+            // Checking swap trades them; with swap on, each invert box sets its traded index.
+            if((sender as CheckBox).Name == "swapChkBox" && viewModeArray[1] == 1 && viewModeArray[2] == 0)
             { 
                 viewModeArray[1] = 0;
                 viewModeArray[2] = 1;             
             }
-            else if (viewModeArray[0] == 1 && viewModeArray[1] == 0 && viewModeArray[2] == 1)
+            else if ((sender as CheckBox).Name == "swapChkBox" && viewModeArray[1] == 0 && viewModeArray[2] == 1)
             {
                 viewModeArray[1] = 1;
                 viewModeArray[2] = 0;            
@@ -330,7 +336,7 @@ namespace easyMAP.View
 
         /// <summary>
         /// Unchecking mirrors the trade made in CheckBox_Checked: with swap on, "Invert TPS" clears
-        /// index 2 and "Invert RPM" clears index 1.
+        /// index 2 and "Invert RPM" clears index 1; unchecking swap trades the flags back.
         /// </summary>
         private void CheckBox_Unchecked(object sender, RoutedEventArgs e)
         {
@@ -338,6 +344,7 @@ namespace easyMAP.View
             {
                 case "swapChkBox":
                     viewModeArray[0] = 0;                   
+                    (viewModeArray[1], viewModeArray[2]) = (viewModeArray[2], viewModeArray[1]);
                     break;
                 case "tpsInvertChkBox":  
                     if (viewModeArray[0] == 1)                    
