@@ -14,10 +14,9 @@ namespace easyMAP.Helpers
         {
             // FromHtml accepts "#RRGGBB" and known colour names and throws on text it cannot
             // parse; only R, G and B are kept, alpha is dropped.
-            int[] rgb = new int[3];
             var color = System.Drawing.ColorTranslator.FromHtml(hexColor);
 
-            rgb = new int[3] { color.R, color.G, color.B};
+            int[] rgb = new int[3] { color.R, color.G, color.B};
 
             return rgb;
         }
@@ -77,10 +76,8 @@ namespace easyMAP.Helpers
                     // Three-colour mode splits the range at its midpoint. Each half scales from 0
                     // at the middle to 1 at its own end.
                     decimal middleValue = (maxValue + minValue) / 2;
-                    decimal cellValueX;
-                    cellValueX = 0;
-                    decimal maxValueX;
-                    maxValueX = 0;
+                    decimal cellValueX = 0;
+                    decimal maxValueX = 0;
 
                     if (cellValue > middleValue)
                     {
@@ -93,8 +90,7 @@ namespace easyMAP.Helpers
                         maxValueX = middleValue - minValue;
                     }
 
-                    decimal multiplier;
-                    multiplier = 0;
+                    decimal multiplier = 0;
                     try
                     {
                         // When max equals min, any in-range value equals the middle, so the

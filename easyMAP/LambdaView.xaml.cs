@@ -201,7 +201,7 @@ namespace easyMAP
                 }
                 else
                 {
-                    _ = MessageBox.Show(Resources["WrongFormat"].ToString());
+                    MessageBox.Show(Resources["WrongFormat"].ToString());
                 }
             }
         }
@@ -321,8 +321,7 @@ namespace easyMAP
                 }
                 catch (Exception)
                 {
-                    var DataGridObj = sender as DataGrid;
-                    DataGridObj.CancelEdit();
+                    (sender as DataGrid).CancelEdit();
                 }
             }
         }

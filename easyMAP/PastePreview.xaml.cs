@@ -29,7 +29,7 @@ namespace easyMAP
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             // Clipboard text is read once on load; later delimiter changes re-split the same text.
-            copiedText = Clipboard.GetText(TextDataFormat.Text).ToString();
+            copiedText = Clipboard.GetText(TextDataFormat.Text);
             ResourceManager.SetLanguageDictionary(this);    
             ResourceManager.SetPreviewWindowStyle(this, XAxisHeaders);
             FillDataGrid(false);
@@ -236,7 +236,7 @@ namespace easyMAP
 
         public bool PasteSingleColumn()
         {
-            copiedText = Clipboard.GetText(TextDataFormat.Text).ToString();
+            copiedText = Clipboard.GetText(TextDataFormat.Text);
             // Splits on semicolon, tab and space only to count columns, then clears the delimiters
             // so the window starts with none.
             selectedDelimiters.AddRange(new[] { ';', '\t', ' '});

@@ -35,10 +35,9 @@ namespace easyMAP
         {
             // true selects DataGridCells.xaml and false PreviewDataGridCells.xaml; each call adds
             // another dictionary, and later ones take priority.
-            bool XAxisheaders = true;
             ResourceDictionary dict = new ResourceDictionary();
             
-            if (style == XAxisheaders)
+            if (style)
                 dict.Source = new Uri("..\\Styles\\DataGridCells.xaml", UriKind.Relative);
             else dict.Source = new Uri("..\\Styles\\PreviewDataGridCells.xaml", UriKind.Relative);
             window.Resources.MergedDictionaries.Add(dict);

@@ -235,7 +235,7 @@ namespace easyMAP
                         insertColumn = TargetDataTable.Columns.IndexOf(column);
                         break;
                     }
-                    else if (((decimal)currentTPS - leftTPS.Value) > Math.Abs((decimal)currentTPS - rightTPS.Value))
+                    else if ((currentTPS - leftTPS.Value) > Math.Abs(currentTPS - rightTPS.Value))
                     {
                         if ((currentTPS - rightTPS) < 0)
                         {
@@ -243,7 +243,7 @@ namespace easyMAP
                             break;
                         }
                     }
-                    else if (((decimal)currentTPS - leftTPS.Value) <= Math.Abs((decimal)currentTPS - rightTPS.Value))
+                    else if ((currentTPS - leftTPS.Value) <= Math.Abs(currentTPS - rightTPS.Value))
                     {
                         if ((currentTPS - rightTPS) < 0)
                         {

@@ -70,11 +70,11 @@ namespace easyMAP
             StaticSettingsModel.Language = LanguageComboBox.SelectedIndex == 0 ? "pl" : LanguageComboBox.SelectedIndex == 2 ? "de" : "eng";
             // The .Value accesses rely on integerUpDown_ValueChanged never leaving an up-down
             // empty.
-            StaticSettingsModel.DecimalPrecision = (int)decPrecisionUpDown.Value.Value;
-            StaticSettingsModel.CorrectedMapPrecision = (int)correctedMapPrecUpDown.Value.Value;
-            StaticSettingsModel.RpmTolerance = (int)rpmToleranceUpDown.Value.Value;
-            StaticSettingsModel.TpsTolerance = (int)tpsToleranceUpDown.Value.Value;
-            StaticSettingsModel.RpmDelay = (int)rpmDelayUpDown.Value.Value;
+            StaticSettingsModel.DecimalPrecision = decPrecisionUpDown.Value.Value;
+            StaticSettingsModel.CorrectedMapPrecision = correctedMapPrecUpDown.Value.Value;
+            StaticSettingsModel.RpmTolerance = rpmToleranceUpDown.Value.Value;
+            StaticSettingsModel.TpsTolerance = tpsToleranceUpDown.Value.Value;
+            StaticSettingsModel.RpmDelay = rpmDelayUpDown.Value.Value;
             StaticSettingsModel.TargetFilesPath = targetFolderPathTB.Text;
         }
 

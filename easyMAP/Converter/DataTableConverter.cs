@@ -121,8 +121,7 @@ namespace easyMAP.Converter
 
         private static DataTable CopyTable(DataTable sourceTable)
         {
-            var destDataTable = new DataTable();
-            destDataTable = sourceTable.Clone();
+            var destDataTable = sourceTable.Clone();
 
             foreach (var row in sourceTable.Rows)
             {
