@@ -379,14 +379,14 @@ namespace easyMAP
                         // the first map column when no cell is selected.
                         if (CurrentCultureDecimal.TryStrToCurrCultDec(originalValueString) && (CurrentCultureDecimal.TryStrToCurrCultDec(correctionDataTable.Rows[i].ItemArray[selectedColIndex.Value].ToString())))
                         {
-                            var prg = CurrentCultureDecimal.StrToCurrCultDec(originalValueString);
-                            var kf = CurrentCultureDecimal.StrToCurrCultDec(correctionDataTable.Rows[i].ItemArray[selectedColIndex.Value].ToString());
+                            var originalValue = CurrentCultureDecimal.StrToCurrCultDec(originalValueString);
+                            var correctionValue = CurrentCultureDecimal.StrToCurrCultDec(correctionDataTable.Rows[i].ItemArray[selectedColIndex.Value].ToString());
                             // The correction is a percentage. For example, an original value of 10
                             // with a correction of 5 gives 10 * (105 / 100) = 10.5, and a
                             // correction of -20 gives 8.
-                            var corectedFuel = prg * ((kf + 100) / 100);
-                            originalMapDT.Rows[i][selectedColIndex.Value] = prg.ToString();
-                            correctedMapDT.Rows[i][selectedColIndex.Value] = Math.Round(corectedFuel, StaticSettingsModel.CorrectedMapPrecision).ToString();
+                            var correctedFuel = originalValue * ((correctionValue + 100) / 100);
+                            originalMapDT.Rows[i][selectedColIndex.Value] = originalValue.ToString();
+                            correctedMapDT.Rows[i][selectedColIndex.Value] = Math.Round(correctedFuel, StaticSettingsModel.CorrectedMapPrecision).ToString();
                         }
                         else
                         {
@@ -422,11 +422,11 @@ namespace easyMAP
 
                                 if (CurrentCultureDecimal.TryStrToCurrCultDec(originalValueString) && (CurrentCultureDecimal.TryStrToCurrCultDec(correctionDataTable.Rows[i].ItemArray[j].ToString())))
                                 {
-                                    var prg = CurrentCultureDecimal.StrToCurrCultDec(originalValueString);
-                                    var kf = CurrentCultureDecimal.StrToCurrCultDec(correctionDataTable.Rows[i].ItemArray[j].ToString());
-                                    var corectedFuel = prg * ((kf + 100) / 100);
-                                    originalMapDT.Rows[i][j] = prg.ToString();
-                                    correctedMapDT.Rows[i].SetField(j, Math.Round(corectedFuel, StaticSettingsModel.CorrectedMapPrecision).ToString());
+                                    var originalValue = CurrentCultureDecimal.StrToCurrCultDec(originalValueString);
+                                    var correctionValue = CurrentCultureDecimal.StrToCurrCultDec(correctionDataTable.Rows[i].ItemArray[j].ToString());
+                                    var correctedFuel = originalValue * ((correctionValue + 100) / 100);
+                                    originalMapDT.Rows[i][j] = originalValue.ToString();
+                                    correctedMapDT.Rows[i].SetField(j, Math.Round(correctedFuel, StaticSettingsModel.CorrectedMapPrecision).ToString());
                                 }
                                 else
                                 {

@@ -56,12 +56,12 @@ namespace easyMAP
                     List<string> tmpRes = new List<string>();
                     // Keeps only the split parts whose indices are in CheckedColumns; with no
                     // delimiter selected the whole line is index 0.
-                    string[] temporeLine = line.Split(selectedDelimiters.ToArray());
-                    for(int j = 0;j < temporeLine.Count();j++) 
+                    string[] splitLine = line.Split(selectedDelimiters.ToArray());
+                    for(int j = 0;j < splitLine.Count();j++) 
                     {
                         if (Styles.PreviewDataGridCells.CheckedColumns.Contains(j))
                         {
-                            tmpRes.Add(temporeLine[j]);
+                            tmpRes.Add(splitLine[j]);
                         }
                     }
                     resultLine = tmpRes.ToArray();

@@ -20,7 +20,7 @@ namespace easyMAP.Converter
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             string str = "";
-            decimal dblVal;
+            decimal decVal;
 
             try
             {
@@ -44,11 +44,11 @@ namespace easyMAP.Converter
             {
                 try
                 {
-                    dblVal = CurrentCultureDecimal.StrToCurrCultDec(str);
+                    decVal = CurrentCultureDecimal.StrToCurrCultDec(str);
 
-                    if (dblVal > 0)
+                    if (decVal > 0)
                         return Brushes.YellowGreen;
-                    if (dblVal < 0)
+                    if (decVal < 0)
                         return Brushes.Tomato;
                     return Brushes.LightGray;
                 }
