@@ -305,10 +305,14 @@ namespace easyMAP.View
 
         private void CheckBox_Checked(object sender, RoutedEventArgs e)
         {
+            // With swap on, the two invert flags trade places so each checkbox keeps its axis
+            // after the swap. Example: swap and TPS invert give {1,1,0}, stored as {1,0,1}.
+            // Checking swap trades them; with swap on, each invert box sets its traded index.
             switch ((sender as CheckBox).Name)
             {
                 case "swapChkBox":
-                    viewModeArray[0] = 1;                    
+                    viewModeArray[0] = 1;
+                    (viewModeArray[1], viewModeArray[2]) = (viewModeArray[2], viewModeArray[1]);
                     break;
                 case "tpsInvertChkBox":
                     viewModeArray[viewModeArray[0] == 1 ? 2 : 1] = 1;                   
@@ -317,19 +321,6 @@ namespace easyMAP.View
                     viewModeArray[viewModeArray[0] == 1 ? 1 : 2] = 1;                   
                     break;
 
-            }
-            // With swap on, the two invert flags trade places so each checkbox keeps its axis
-            // after the swap. Example: swap and TPS invert give {1,1,0}, stored as {1,0,1}.
-            // Checking swap trades them; with swap on, each invert box sets its traded index.
-            if((sender as CheckBox).Name == "swapChkBox" && viewModeArray[1] == 1 && viewModeArray[2] == 0)
-            { 
-                viewModeArray[1] = 0;
-                viewModeArray[2] = 1;             
-            }
-            else if ((sender as CheckBox).Name == "swapChkBox" && viewModeArray[1] == 0 && viewModeArray[2] == 1)
-            {
-                viewModeArray[1] = 1;
-                viewModeArray[2] = 0;            
             }
             ShowTarget();
         }
